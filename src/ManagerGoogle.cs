@@ -1,3 +1,4 @@
+using com.adlibr.admobadlib;
 using Ralvoro.Google.Billing;
 using UnityEngine;
 
