@@ -175,7 +175,6 @@ public class ButtonController : InputBase
 			case Button.Purchase: PurchaseButton(); break;
 			case Button.ButtonMoreGames: ButtonMoreGames(); break;
 			case Button.ButtonRate: ButtonRate(); break;
-			case Button.ButtonHelp: HelpButton(); break;
 			case Button.PlayColoring: PlayColoringButton(); break;
 			case Button.PlayColorMixing: PlayColorMixingButton(); break;
 			case Button.PlayCarte: PlayCarteButton(); break;
@@ -214,6 +213,8 @@ public class ButtonController : InputBase
 		// finger leaves its collider.
 		InputManager.Instance.SetFocus(GetComponent<InputBase>());
 		ButtonDown();
+		if(type == Button.ButtonHelp)
+			HelpButton();
 		return true;
 	}
 	

@@ -15,6 +15,7 @@ public abstract class World : IDisposable
 	{
 		Host.Quiet = true;
 		Host.NewWorld(prefs);
+		UnityEngine.Random.InitState(7);
 	}
 
 	public void Dispose()
@@ -32,6 +33,17 @@ public abstract class World : IDisposable
 	{
 		Touch(TouchPhase.Began, x, y);
 		Touch(TouchPhase.Ended, x, y);
+	}
+
+	protected static void Touch(TouchPhase phase, Vector3 at) => Touch(phase, at.x, at.y);
+
+	protected static void Tap(Vector3 at) => Tap(at.x, at.y);
+
+	/// <summary>Loads the scene and runs past the splash to the menu.</summary>
+	protected static void Menu()
+	{
+		GameScene.Load();
+		Host.Run(2.5f);
 	}
 
 	protected static bool Printed(string line) => Host.Printed.Contains(line);
