@@ -17,7 +17,7 @@ public class ColouringTests : World
 		.Select(i => Host.Objects.Single(g => g.activeInHierarchy && g.GetComponent<Element>() != null
 			&& g.GetComponent<SpriteRenderer>().sprite == c.arrayPepaElements[c.level].arraySpriteElements[i])).ToArray();
 
-	static Color32 Right(Coloring c, int part) => c.arrayColorPanel[c.level].arrayColorPanel[c.arrayPepaElements[c.level].arrayColorNum[part]];
+	static Color32 Right(Coloring c, int part) => c.arrayColorPanel[c.level].arrayColorPanel[RightSwatch(c, part)];
 
 	static void Paint(Coloring c, GameObject part, int swatch)
 	{
