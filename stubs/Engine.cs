@@ -550,9 +550,8 @@ namespace UnityEngine
 				if (b.started && Runs(b)) Call(b, "Update");
 			foreach (var r in routines.ToArray())
 			{
-				int i = routines.IndexOf(r);
-				if (!r.owner || !r.owner.gameObject.activeInHierarchy) routines.RemoveAt(i);
-				else if (Time.time >= r.wake) { routines.RemoveAt(i); Step(r.owner, r.routine); }
+				if (!r.owner || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
+				else if (Time.time >= r.wake) { routines.Remove(r); Step(r.owner, r.routine); }
 			}
 			DG.Tweening.DOTween.Update(FrameTime);
 			Time.time += FrameTime;
