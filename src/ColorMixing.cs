@@ -208,31 +208,17 @@ public class ColorMixing : BaseController {
 				});
 				}
 				if (fillProcess == 2) {
-					// Set before the colour tween, so it is raised during the celebration and
+					// Set before the colour tween, so it is raised while the picks are judged and
 					// cleared once the dropper has drained.
 					radioAnimations = true;
 					colorGeneralBucket2.GetComponent<SpriteRenderer> ().DOColor (colorPipetka.GetComponent<Image> ().color, 0.4f)
 					.SetDelay (0.3f).SetEase (Ease.OutSine).OnComplete (() => {
 
-						process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.2f).OnComplete(() => {
-							efects[0] = Instantiate (finishEfects,
-								new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2),
-								Quaternion.identity) as GameObject;
-							efects [0].transform.parent = background.transform;
-							process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.4f).OnComplete(() => {
-								efects[1] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity) as GameObject;
-								efects [1].transform.parent = background.transform;
-								process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.6f).OnComplete(() => {
-									efects[2] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity) as GameObject;
-									efects [2].transform.parent = background.transform;
-									process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.8f).OnComplete(() => {
-										efects[3] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity) as GameObject;
-										efects [3].transform.parent = background.transform;
-									});
-								});
-							});
-						});
-
+						if (ChackColorFinish (tempColorNum1, tempColorNum2)) {
+							Efects ();
+						} else {
+							AudioController.PlaySound (no.clip, Vector3.zero);
+						}
 			});
 
 				}

@@ -14,31 +14,47 @@ public class MixingTests : World
 	static Color32 Paint(GameObject g) => g.GetComponent<SpriteRenderer>().color;
 
 	[Fact]
-	public void TwoPicksFillTheMixingBucketAndSetOffTheCelebration()
+	public void TheLevelsPairFillsTheMixingBucketAndSetsOffTheCelebration()
 	{
 		var m = Mixing();
+		var level = m.arrayLevelStrct[m.level];
 		Assert.True(Printed("sound walking"));
 		Host.Run(0.5f);
 		Assert.True(m.peppaAnimationsObject.transform.position.x < 0);
 		var dropper = m.pipetka.transform.position;
-		Tap(m.arrayBucketsObject[0].transform.position);
+		Tap(m.arrayBucketsObject[level.color2].transform.position);
 		Assert.Equal(dropper, m.pipetka.transform.position);
 		Host.Run(1.5f);
 		Assert.Equal(1.5f, m.peppaAnimationsObject.transform.position.x, 3);
-		Tap(m.arrayBucketsObject[0].transform.position);
+		Tap(m.arrayBucketsObject[level.color2].transform.position);
 		Host.Run(2.5f);
-		Tap(m.arrayBucketsObject[1].transform.position);
+		Tap(m.arrayBucketsObject[level.color1].transform.position);
 		Host.Run(0.2f);
-		Tap(m.arrayBucketsObject[2].transform.position);
+		Tap(m.arrayBucketsObject[(level.color1 + 2) % 4].transform.position);
 		Host.Run(6);
-		Assert.Equal(Paint(m.arrayBucketsColor[0]), Paint(m.colorGeneralBucket1));
-		Assert.Equal(Paint(m.arrayBucketsColor[1]), Paint(m.colorGeneralBucket2));
+		Assert.Equal(Paint(m.arrayBucketsColor[level.color2]), Paint(m.colorGeneralBucket1));
+		Assert.Equal(Paint(m.arrayBucketsColor[level.color1]), Paint(m.colorGeneralBucket2));
 		Assert.Equal(4, Host.Objects.Count(g => g.name == "mixing effect" && g.activeInHierarchy));
+		Assert.False(Printed("sound no"));
 
 		dropper = m.pipetka.transform.position;
-		Tap(m.arrayBucketsObject[3].transform.position);
+		Tap(m.arrayBucketsObject[(level.color1 + 3) % 4].transform.position);
 		Host.Run(1);
 		Assert.Equal(dropper, m.pipetka.transform.position);
+	}
+
+	[Fact]
+	public void TwoBucketsThatAreNotThePairSayNo()
+	{
+		var m = Mixing();
+		var level = m.arrayLevelStrct[m.level];
+		Host.Run(2);
+		Tap(m.arrayBucketsObject[level.color1].transform.position);
+		Host.Run(2.5f);
+		Tap(m.arrayBucketsObject[(level.color2 + 1) % 4].transform.position);
+		Host.Run(6);
+		Assert.True(Printed("sound no"));
+		Assert.DoesNotContain(Host.Objects, g => g.name == "mixing effect" && g.activeInHierarchy);
 	}
 
 	[Fact]
