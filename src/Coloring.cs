@@ -230,6 +230,7 @@ public class Coloring : BaseController
 		{
 			processColor = true;
             helpRadio = true;
+			isShowingHelp = true;
 			DOTween.Kill(false);
 
 			// Snapshot of the child's current colours, restored by ButtonHelpUp.
@@ -257,14 +258,17 @@ public class Coloring : BaseController
 
 	public void ButtonHelpUp()
 	{
-		// The flags clear when n reaches Length - 1, i.e. one element before the last; with a
-		// single element they never clear.
+		// Only a press that ButtonHelpDown took has a snapshot to restore; the flags clear once
+		// every element has its colour back.
+		if(!isShowingHelp)
+			return;
+		isShowingHelp = false;
 		int n = 0;
 		for(int j = 0; j < elements.Length; j++)
 		{
 			elements[j].GetComponent<SpriteRenderer>().color = tempColor[j];
 			n++;
-			if(n == elements.Length - 1)
+			if(n == elements.Length)
 			{
 				processColor = false;
 				helpRadio = false;
@@ -299,10 +303,10 @@ public class Coloring : BaseController
 		for(int j = 0; j < elements.Length; j++)
 		{
 			// The counter is shared by all callbacks; as in ButtonHelpUp, input unlocks when
-			// Length - 1 tweens complete.
+			// every tween has completed.
 			elements[j].GetComponent<SpriteRenderer>().DOColor(tempColor[j], 1f).SetEase(Ease.InCirc).SetDelay(1).OnComplete(()=>{
 				n++;
-				if(n == elements.Length - 1)
+				if(n == elements.Length)
 				{
 					processColor = false;
 					helpRadio = false;

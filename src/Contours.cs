@@ -204,7 +204,7 @@ public class Contours : BaseController
                     // dots.
                     k++;
                     AudioController.PlaySound(bull.clip);
-                    if (k == countPoint - 1)
+                    if (k == countPoint)
                     {
                         // Starts the picture fade in Process and lets the dots be touched.
                         startGame = true;

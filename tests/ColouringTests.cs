@@ -67,8 +67,15 @@ public class ColouringTests : World
 	[Fact]
 	public void HelpShowsTheRightColoursOnlyWhileHeldAndPulsesWhenIdle()
 	{
-		var c = Colouring();
+		Menu();
+		Tap(1.5f, 0);
+		Host.Run(0.5f);
+		var c = Coloring.Instance;
 		var parts = Parts(c);
+		Tap(c.buttonHelp.transform.position);
+		Host.Run(0.3f);
+		Assert.Equal(Right(c, 0), (Color32)parts[0].GetComponent<SpriteRenderer>().color);
+		Host.Run(1.7f);
 		Paint(c, parts[0], (RightSwatch(c, 0) + 1) % 6);
 		var painted = parts[0].GetComponent<SpriteRenderer>().color;
 		Touch(TouchPhase.Began, c.buttonHelp.transform.position);
