@@ -5,11 +5,11 @@ using Xunit;
 
 public class ColouringTests : World
 {
-	static Coloring Colouring()
+	static Coloring Colouring(float wait = 2.5f)
 	{
 		Menu();
 		Tap(1.5f, 0);
-		Host.Run(2.5f);
+		Host.Run(wait);
 		return Coloring.Instance;
 	}
 
@@ -67,10 +67,7 @@ public class ColouringTests : World
 	[Fact]
 	public void HelpShowsTheRightColoursOnlyWhileHeldAndPulsesWhenIdle()
 	{
-		Menu();
-		Tap(1.5f, 0);
-		Host.Run(0.5f);
-		var c = Coloring.Instance;
+		var c = Colouring(0.5f);
 		var parts = Parts(c);
 		Tap(c.buttonHelp.transform.position);
 		Host.Run(0.3f);
