@@ -102,7 +102,7 @@ public class Carte : BaseController {
 			{
 				//ะตัะปะธ ะฝะตั ะฟะตัะตะผะตะฝัั ะฒ ะผะฐัะธะฒะต 
 				//ะกะพะทะดะฐัั ัะฟัะฐะนั
-				arrayCartes[count] = Instantiate(prefabCarte, new Vector3(arrayPepaElementsLevel[level].Pos.x + i*1.75f, arrayPepaElementsLevel[level].Pos.y + j *1.75f, -2), Quaternion.identity) as GameObject;
+				arrayCartes[count] = Instantiate(prefabCarte, new Vector3(arrayPepaElementsLevel[level].Pos.x + i*1.75f, arrayPepaElementsLevel[level].Pos.y + j *1.75f, -2), Quaternion.identity);
 				// ะญะปะผะตะฝั ะบะฐัั ะดะปั ัะพะทะดะฐะฝะฝะพะณะพ ะฟัะตัะธะฒะบะฐ ัะพะทะดะฐะฝะฝะพะฒ
 				arrayCartes[count].GetComponent<CarteElement>().Image = arraySpriteToGame[count];
 				arrayCartes[count].GetComponent<CarteElement>().Indecator = tempArrayIndecator[count];
@@ -259,8 +259,8 @@ public class Carte : BaseController {
 				process.transform.DOLocalMove(new Vector2(0, 0), 0.2f, false).SetEase(Ease.OutCirc).OnComplete(() =>
 				{
 					//ะดะปั ะฒะธะทัะฐะปะธะทะฐัะธะธ ัะตะปัะผะตะฝัะฐ ะพัะฐะบะตั ั ะผYะท
-					bullEfects[0] = Instantiate(efect1, new Vector3(arrayCartes[element[0].GetComponent<CarteElement>().Number].transform.position.x, arrayCartes[element[0].GetComponent<CarteElement>().Number].transform.position.y, -2), Quaternion.identity) as GameObject;
-					bullEfects[1] = Instantiate(efect1, new Vector3(arrayCartes[element[1].GetComponent<CarteElement>().Number].transform.position.x, arrayCartes[element[1].GetComponent<CarteElement>().Number].transform.position.y, -2), Quaternion.identity) as GameObject;
+					bullEfects[0] = Instantiate(efect1, new Vector3(arrayCartes[element[0].GetComponent<CarteElement>().Number].transform.position.x, arrayCartes[element[0].GetComponent<CarteElement>().Number].transform.position.y, -2), Quaternion.identity);
+					bullEfects[1] = Instantiate(efect1, new Vector3(arrayCartes[element[1].GetComponent<CarteElement>().Number].transform.position.x, arrayCartes[element[1].GetComponent<CarteElement>().Number].transform.position.y, -2), Quaternion.identity);
 					AudioController.PlaySound(bull.clip);
 
 

@@ -136,16 +136,16 @@ public class ColorMixing : BaseController {
 		process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.2f).OnComplete(() => {
 			efects[0] = Instantiate (finishEfects,
 				new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2),
-				Quaternion.identity) as GameObject;
+				Quaternion.identity);
 			efects [0].transform.parent = background.transform;
 			process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.4f).OnComplete(() => {
-				efects[1] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity) as GameObject;
+				efects[1] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity);
 				efects [1].transform.parent = background.transform;
 				process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.6f).OnComplete(() => {
-					efects[2] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity) as GameObject;
+					efects[2] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity);
 					efects [2].transform.parent = background.transform;
 					process1.transform.DOMove (new Vector3(0,0,0),0.3f).SetEase(Ease.OutSine).SetDelay (0.8f).OnComplete(() => {
-						efects[3] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity) as GameObject;
+						efects[3] = Instantiate (finishEfects, new Vector3 (Random.Range (-6f, 6f), Random.Range (3.6f, 0), -2), Quaternion.identity);
 						efects [3].transform.parent = background.transform;
 					});
 				});
@@ -190,7 +190,7 @@ public class ColorMixing : BaseController {
 		tempColor.r = (byte)Mathf.RoundToInt((color1.r + color2.r)*0.5f);
 		tempColor.g = (byte)Mathf.RoundToInt((color1.g + color2.g)*0.5f);
 		tempColor.b = (byte)Mathf.RoundToInt((color1.b + color2.b)*0.5f);
-		tempColor.a = (byte)255;
+		tempColor.a = 255;
 		return tempColor;
 	}
 

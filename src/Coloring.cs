@@ -337,7 +337,7 @@ public class Coloring : BaseController
 		elements = new GameObject[arrayPepaElements[level].arraySpriteElements.Length];
 		for(int i = 0; i < arrayPepaElements[level].arraySpriteElements.Length; i++)
 		{
-			elements[i] = Instantiate(prefabElement, arrayPepaElements[level].arrayPositionElements[i], Quaternion.identity) as GameObject;
+			elements[i] = Instantiate(prefabElement, arrayPepaElements[level].arrayPositionElements[i], Quaternion.identity);
 			elements[i].GetComponent<SpriteRenderer>().sprite = arrayPepaElements[level].arraySpriteElements[i];
 			elements[i].GetComponent<SpriteRenderer>().sortingOrder = arrayPepaElements[level].numLayer[i];
 			elements[i].transform.parent = personage.transform;
@@ -371,16 +371,16 @@ public class Coloring : BaseController
 		// The DOMove to the origin acts only as a timer; each completion spawns one burst, with
 		// delays of 0.1, 0.2, 0.3 and 0.4 s plus 0.3 s each, about 2.2 s in total.
 		process.transform.DOMove(new Vector3(0, 0, 0), 0.3f).SetDelay(0.1f).SetEase(Ease.OutCirc).OnComplete(()=>{
-			efects[0] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity) as GameObject;
+			efects[0] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity);
 			efects[0].transform.parent = self.transform;
 			process.transform.DOMove(new Vector3(0, 0, 0), 0.3f).SetDelay(0.2f).SetEase(Ease.OutCirc).OnComplete(()=>{
-				efects[1] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity) as GameObject;
+				efects[1] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity);
 				efects[1].transform.parent = self.transform;
 				process.transform.DOMove(new Vector3(0, 0, 0), 0.3f).SetDelay(0.3f).SetEase(Ease.OutCirc).OnComplete(()=>{
-					efects[2] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity) as GameObject;
+					efects[2] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity);
 					efects[2].transform.parent = self.transform;
 					process.transform.DOMove(new Vector3(0, 0, 0), 0.3f).SetDelay(0.4f).SetEase(Ease.OutCirc).OnComplete(()=>{
-						efects[3] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity) as GameObject;
+						efects[3] = Instantiate(efectsFinish, new Vector3(UnityEngine.Random.Range(0f, 6f), 2.2f, -2), Quaternion.identity);
 						efects[3].transform.parent = self.transform;
 					});
 				});

@@ -181,7 +181,7 @@ public class Contours : BaseController
 
         for (var i = 0; i < count; i++)
         {
-            points[i] = Instantiate(pointPrefab, new Vector3(vector2[i].x, vector2[i].y, -2), Quaternion.identity) as GameObject;
+            points[i] = Instantiate(pointPrefab, new Vector3(vector2[i].x, vector2[i].y, -2), Quaternion.identity);
             {
                 // Colliders stay off until the dots have popped in, so the dots can't be touched
                 // during the intro.
@@ -190,7 +190,7 @@ public class Contours : BaseController
                 points[i].transform.parent = listPoint.transform;
                 GameObject eText = Instantiate(text,
                     new Vector3(points[i].transform.position.x + 0.079f, points[i].transform.position.y + 0.09f, -2),
-                    Quaternion.identity) as GameObject;
+                    Quaternion.identity);
                 eText.transform.parent = points[i].transform;
                 points[i].GetComponent<Point>().SetTextNumber(eText);
             }
@@ -365,7 +365,7 @@ public class Contours : BaseController
             {
                 efects[0] = Instantiate(efectsFinish,
                     new Vector3(UnityEngine.Random.Range(-6.0f, 6.0f), UnityEngine.Random.Range(-3.6f, 3.6f), -2),
-                    Quaternion.identity) as GameObject;
+                    Quaternion.identity);
                 efects[0].transform.parent = background.transform;
                 process.transform.DOMove(new Vector3(0, 0, 0), 0.3f, false).SetEase(Ease.InOutBack).SetDelay(0.4f)
                     .OnComplete(() =>
@@ -373,7 +373,7 @@ public class Contours : BaseController
                         efects[1] = Instantiate(efectsFinish,
                             new Vector3(UnityEngine.Random.Range(-6.0f, 6.0f), UnityEngine.Random.Range(-3.6f, 3.6f),
                                 -2),
-                            Quaternion.identity) as GameObject;
+                            Quaternion.identity);
                         efects[1].transform.parent = background.transform;
                         process.transform.DOMove(new Vector3(0, 0, 0), 0.3f, false).SetEase(Ease.InOutBack).SetDelay(0.6f)
                             .OnComplete(() =>
@@ -381,14 +381,14 @@ public class Contours : BaseController
                                 efects[2] = Instantiate(efectsFinish,
                                     new Vector3(UnityEngine.Random.Range(-6.0f, 6.0f), UnityEngine.Random.Range(-3.6f, 3.6f),
                                         -2),
-                                    Quaternion.identity) as GameObject;
+                                    Quaternion.identity);
                                 efects[2].transform.parent = background.transform;
                                 process.transform.DOMove(new Vector3(0, 0, 0), 0.3f, false).SetEase(Ease.InOutBack).SetDelay(0.8f)
                                     .OnComplete(() =>
                                     {
                                         efects[3] = Instantiate(efectsFinish,
                                             new Vector3(UnityEngine.Random.Range(-6.0f, 6.0f),
-                                                UnityEngine.Random.Range(-3.6f, 3.6f), -2), Quaternion.identity) as GameObject;
+                                                UnityEngine.Random.Range(-3.6f, 3.6f), -2), Quaternion.identity);
                                         efects[3].transform.parent = background.transform;
                                     });
                             });
