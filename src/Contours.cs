@@ -49,7 +49,7 @@ public class Contours : BaseController
     public AudioSource finishSound;
     public AudioSource finishSound2;
     private bool startGame;
-    private float timeSp;
+    private float fadeAlpha;
 
     public AudioSource music;
     private bool processFinish;
@@ -134,7 +134,7 @@ public class Contours : BaseController
         efects = new GameObject[4];
 
         startGame = false;
-        timeSp = 1f;
+        fadeAlpha = 1f;
         processFinish = false;
 
         // Play has to run before the loop below, because it sets countPoint and fills points.
@@ -165,15 +165,14 @@ public class Contours : BaseController
     {
         var k = 0;
         var json = JsonMapper.ToObject(jsn.text);
-        var count = 0;
-        count = int.Parse(json["level"][level]["CountPoint"].ToString());
+        var count = int.Parse(json["level"][level]["CountPoint"].ToString());
         countPoint = count;
         points = new GameObject[countPoint];
-        var vector2 = new Vector2[count];
+        var positions = new Vector2[count];
         for (var i = 0; i < count; i++)
         {
-            vector2[i].x = float.Parse(json["level"][level]["PositionsPoints"][0][i].ToString());
-            vector2[i].y = float.Parse(json["level"][level]["PositionsPoints"][1][i].ToString());
+            positions[i].x = float.Parse(json["level"][level]["PositionsPoints"][0][i].ToString());
+            positions[i].y = float.Parse(json["level"][level]["PositionsPoints"][1][i].ToString());
         }
 
         objectMal.GetComponent<SpriteRenderer>().sprite = arraySpriteObj[level];
@@ -181,7 +180,7 @@ public class Contours : BaseController
 
         for (var i = 0; i < count; i++)
         {
-            points[i] = Instantiate(pointPrefab, new Vector3(vector2[i].x, vector2[i].y, -2), Quaternion.identity);
+            points[i] = Instantiate(pointPrefab, new Vector3(positions[i].x, positions[i].y, -2), Quaternion.identity);
             {
                 // Colliders stay off until the dots have popped in, so the dots can't be touched
                 // during the intro.
@@ -209,7 +208,7 @@ public class Contours : BaseController
                         // Starts the picture fade in Process and lets the dots be touched.
                         startGame = true;
 
-                        ChackColliderPoint(true);
+                        EnableColliderPoint(true);
                     }
                 });
         }
@@ -397,7 +396,7 @@ public class Contours : BaseController
     }
 
     //Контроллируем коллайдер точек
-    private void ChackColliderPoint(bool value)
+    private void EnableColliderPoint(bool value)
     {
         if (value == true)
         {
@@ -421,10 +420,10 @@ public class Contours : BaseController
         {
             // Fades the picture out by 0.01 alpha per frame, which takes about 100 frames, so the
             // fade speed depends on the frame rate.
-            timeSp -= 0.01f;
-            if (timeSp > 0)
+            fadeAlpha -= 0.01f;
+            if (fadeAlpha > 0)
             {
-                objectMal.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, timeSp);
+                objectMal.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, fadeAlpha);
             }
             else
             {
@@ -459,7 +458,7 @@ public class Contours : BaseController
             // frame.
             if (processFinish)
             {
-                ChackColliderPoint(false);
+                EnableColliderPoint(false);
                 Efects();
                 FinishActive();
             }
