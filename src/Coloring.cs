@@ -44,7 +44,7 @@ public class Coloring : BaseController
 
 	public int timeActive;
 
-	private float k;
+	private float helpPulse;
 	
 	private bool helpRadio;
 
@@ -170,7 +170,7 @@ public class Coloring : BaseController
         DOTween.Kill(false);
 
 
-	    k = 0;
+	    helpPulse = 0;
 		
 		// Whole seconds since startup; Process compares against this to decide when to pulse the
 		// help button after ten idle seconds.
@@ -241,14 +241,12 @@ public class Coloring : BaseController
 				tempColor[j] = elements[j].GetComponent<SpriteRenderer>().color;
 			}
 
-			// The loop variable k here hides the field k used by Process's pulse timer.
 			for(int k = 0; k < elements.Length; k++)
 			{
 				for(int j = 0; j < arrayObjectColor.Length; j++)
 				{
 					if(arrayObjectColor[j].GetComponent<ElementColorTable>().NumberColor == arrayPepaElements[level].arrayColorNum[k])
 					{
-						elements[k].GetComponent<SpriteRenderer>().color = arrayObjectColor[j].GetComponent<ElementColorTable>().Color32pn;
 						elements[k].GetComponent<SpriteRenderer>().color = arrayObjectColor[j].GetComponent<ElementColorTable>().Color32pn;
 					}					
 				}
@@ -427,19 +425,19 @@ public class Coloring : BaseController
     public override void Process()
 	{
 		
-        // After ten idle seconds k grows by 0.04 per Process call, so the button pulses about
-        // every 25 calls; the pulse's final callback resets k to 0.
+        // After ten idle seconds helpPulse grows by 0.04 per Process call, so the button pulses
+        // about every 25 calls; the pulse's final callback resets it to 0.
         if (Time.time - timeActive > 10)
         {
-            k += 0.04f;
-            if (Mathf.FloorToInt(k) == 1)
+            helpPulse += 0.04f;
+            if (Mathf.FloorToInt(helpPulse) == 1)
             {
                 buttonHelp.transform.DOScale(new Vector3(0.5f, 0.5f, 1), 0.2f).SetEase(Ease.InBounce).OnComplete(
                     () =>
                     {
                         buttonHelp.transform.DOScale(new Vector3(0.3f, 0.3f, 1), 0.1f).SetEase(Ease.InBounce).OnComplete 
                             (()=>
-                            {k = 0;});
+                            {helpPulse = 0;});
                     }
                     );
             }
