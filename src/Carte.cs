@@ -293,9 +293,9 @@ public class Carte : BaseController {
 						{
 							level = 0;
 						}
-// The first win shows the ad at once. After that, a new ad is shown only when more than 90 whole
-// seconds have passed since the last one.
-if (!GameManager.Instance.RadioShowBanner)
+						// The first win shows the ad at once. After that, a new ad is shown only when more
+						// than 90 whole seconds have passed since the last one.
+						if (!GameManager.Instance.RadioShowBanner)
 						{
 							GameManager.Instance.RadioShowBanner = true;
 							GameManager.Instance.TimeShowBanner = Mathf.FloorToInt(Time.time);
